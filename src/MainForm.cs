@@ -1138,7 +1138,7 @@ namespace TSI_4000_Executable_Installer
             }
             catch (Exception)
             {
-                ConnectError("File Transfer Error (1) ", ip);
+                ConnectError(ip, "File Transfer Error (1) ");
             }
             return client;      
 
@@ -1200,7 +1200,7 @@ namespace TSI_4000_Executable_Installer
             }
             else
             {
-                ConnectError("File Transfer Error(2) ", ip);
+                ConnectError(ip, "File Transfer Error(2) ");
             }
             return res;
         }
@@ -1222,7 +1222,7 @@ namespace TSI_4000_Executable_Installer
             }
             else
             {
-                ConnectError("File Transfer Error (3) ", ip);
+                ConnectError(ip, "File Transfer Error (3) ");
                 return false;
             }
         }
@@ -1323,7 +1323,7 @@ namespace TSI_4000_Executable_Installer
             }
             else
             {
-                ConnectError("File Transfer Error(4) ", ip);
+                ConnectError(ip, "File Transfer Error(4) ");
                 return false;
             }
         }
@@ -1366,7 +1366,7 @@ namespace TSI_4000_Executable_Installer
                         client.Disconnect();
                         return true;
                     }
-                    ConnectError("File Transfer Error (5) ", ip);
+                    ConnectError(ip, "File Transfer Error (5) ");
                 }
             }
             return false;
@@ -1478,7 +1478,7 @@ namespace TSI_4000_Executable_Installer
             }
             catch (Exception)
             {
-                ConnectError("Library Check Failure (6) ", ip);
+                ConnectError(ip, "Library Check Failure (6) ");
                 return false;
             }
             return true;
@@ -1769,7 +1769,7 @@ namespace TSI_4000_Executable_Installer
                 CleanUpTempFiles(prevBserial);
                 ValidateTextFields();
                 ValidateOriginalRemoteExecutableB(true, connectEnableInProgress);
-                UpdateApplyEnableState(false, true, connectEnableInProgress);
+                UpdateApplyEnableState(false, true, false, connectEnableInProgress);
             }
             else if (!originalExecutableBLicenseChecked)
             {

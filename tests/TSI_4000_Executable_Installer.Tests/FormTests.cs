@@ -11,74 +11,64 @@ namespace TSI_4000_Executable_Installer.Tests
         [Fact]
         public void OpensBehindTheGateShowingWhichLocalLibrariesLieBesideTheProgram()
         {
-            Gui.Run(() =>
+            Gui.UseDebians(2);
+            Gui.Window((form, boxes) =>
             {
-                Gui.UseDebians(2);
-                using (var form = Gui.Open())
-                {
-                    Assert.True(form.Visible);
-                    Assert.True(form.Checked("LocalRedisLib_Found"));
-                    Assert.True(form.Checked("LocalEventLib_Found"));
-                    Assert.False(form.Checked("LocalUwscLib_Found"));
-                    Assert.False(form.Checked("LocalRosskeysLib_Found"));
-                    Assert.False(form.Checked("LocalWebsocketsLib_Found"));
-                }
+                Assert.True(form.Visible);
+                Assert.True(form.Checked("LocalRedisLib_Found"));
+                Assert.True(form.Checked("LocalEventLib_Found"));
+                Assert.False(form.Checked("LocalUwscLib_Found"));
+                Assert.False(form.Checked("LocalRosskeysLib_Found"));
+                Assert.False(form.Checked("LocalWebsocketsLib_Found"));
             });
         }
 
         [Fact]
         public void ResultLineNamesTheMissingOrInvalidFieldAndApplyIsEnabledOnlyWhenAllAreValid()
         {
-            Gui.Run(() =>
+            Gui.Window((form, boxes) =>
             {
-                using (var form = Gui.Open())
-                {
-                    Assert.Equal("No executable source specified", form.Text("Result_TextBox"));
-                    Assert.False(form.Get<Button>("Apply_Button").Enabled);
+                Assert.Equal("No executable source specified", form.Text("Result_TextBox"));
+                Assert.False(form.Get<Button>("Apply_Button").Enabled);
 
-                    form.Type("SourceExecutablePath_TextBox", Gui.NewExecutable());
-                    form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
-                    Assert.Equal("No Serial Number 'A' specified", form.Text("Result_TextBox"));
+                form.Type("SourceExecutablePath_TextBox", Gui.NewExecutable());
+                form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
+                Assert.Equal("No Serial Number 'A' specified", form.Text("Result_TextBox"));
 
-                    form.Type("SerialNumberA_TextBox", "12345");
-                    form.Type("DestinationTSI4000A_TextBox", "no*where");
-                    Assert.StartsWith("Field Err: TSI-A ", form.Text("Result_TextBox"));
-                    Assert.False(form.Get<Button>("Apply_Button").Enabled);
+                form.Type("SerialNumberA_TextBox", "12345");
+                form.Type("DestinationTSI4000A_TextBox", "no*where");
+                Assert.StartsWith("Field Err: TSI-A ", form.Text("Result_TextBox"));
+                Assert.False(form.Get<Button>("Apply_Button").Enabled);
 
-                    form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
-                    Assert.Equal("", form.Text("Result_TextBox"));
-                    Assert.True(form.Get<Button>("Apply_Button").Enabled);
+                form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
+                Assert.Equal("", form.Text("Result_TextBox"));
+                Assert.True(form.Get<Button>("Apply_Button").Enabled);
 
-                    Assert.False(form.Get<TextBox>("SerialNumberB_TextBox").Enabled);
-                    form.Get<CheckBox>("ActivateRedundant_CheckBox").Checked = true;
-                    Assert.True(form.Get<TextBox>("SerialNumberB_TextBox").Enabled);
-                    Assert.True(form.Get<TextBox>("DestinationTSI4000B_TextBox").Enabled);
-                    form.Type("SerialNumberB_TextBox", "54321");
-                    Assert.Equal("No TSI 'B' specified", form.Text("Result_TextBox"));
-                    form.Type("DestinationTSI4000B_TextBox", "no*where");
-                    Assert.StartsWith("Field Err: TSI-B ", form.Text("Result_TextBox"));
-                    Assert.False(form.Get<Button>("Apply_Button").Enabled);
-                }
+                Assert.False(form.Get<TextBox>("SerialNumberB_TextBox").Enabled);
+                form.Get<CheckBox>("ActivateRedundant_CheckBox").Checked = true;
+                Assert.True(form.Get<TextBox>("SerialNumberB_TextBox").Enabled);
+                Assert.True(form.Get<TextBox>("DestinationTSI4000B_TextBox").Enabled);
+                form.Type("SerialNumberB_TextBox", "54321");
+                Assert.Equal("No TSI 'B' specified", form.Text("Result_TextBox"));
+                form.Type("DestinationTSI4000B_TextBox", "no*where");
+                Assert.StartsWith("Field Err: TSI-B ", form.Text("Result_TextBox"));
+                Assert.False(form.Get<Button>("Apply_Button").Enabled);
             });
         }
 
         [Fact]
         public void AsciiKeyIsShownForATypedSerialNumberAndANonNumericOneIsAFormatError()
         {
-            Gui.Run(() =>
+            Gui.Window((form, boxes) =>
             {
-                using (var form = Gui.Open())
-                using (var boxes = new MessageBoxes())
-                {
-                    form.Type("SerialNumberA_TextBox", "12345");
-                    string key = form.Text("ASCII_Key_Textbox");
-                    Assert.Matches("^executable_override=[0-9A-F]{96}$", key);
-                    form.Type("SerialNumberA_TextBox", "12346");
-                    Assert.NotEqual(key, form.Text("ASCII_Key_Textbox"));
+                form.Type("SerialNumberA_TextBox", "12345");
+                string key = form.Text("ASCII_Key_Textbox");
+                Assert.Matches("^executable_override=[0-9A-F]{96}$", key);
+                form.Type("SerialNumberA_TextBox", "12346");
+                Assert.NotEqual(key, form.Text("ASCII_Key_Textbox"));
 
-                    form.Type("SerialNumberA_TextBox", "12x");
-                    Assert.Contains(boxes.Seen, m => m.StartsWith("Format entry error: "));
-                }
+                form.Type("SerialNumberA_TextBox", "12x");
+                Assert.Contains(boxes.Seen, box => box.StartsWith("Format entry error: "));
             });
         }
 
@@ -86,20 +76,19 @@ namespace TSI_4000_Executable_Installer.Tests
         public void FieldsSavedOnClosingAreShownByTheNextWindow()
         {
             string executable = Gui.NewExecutable();
+            Gui.Window((form, boxes) =>
+            {
+                form.Type("SourceExecutablePath_TextBox", executable);
+                form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
+                form.Type("SerialNumberA_TextBox", "12345");
+                form.Get<CheckBox>("ActivateRedundant_CheckBox").Checked = true;
+                form.Type("DestinationTSI4000B_TextBox", "127.0.0.2");
+                form.Type("SerialNumberB_TextBox", "54321");
+                form.Get<CheckBox>("OverwriteExecutable_Checkbox").Checked = true;
+                form.Type("ConnectTimeout_TextBox", "3000");
+            });
             Gui.Run(() =>
             {
-                using (var form = Gui.Open())
-                {
-                    form.Type("SourceExecutablePath_TextBox", executable);
-                    form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
-                    form.Type("SerialNumberA_TextBox", "12345");
-                    form.Get<CheckBox>("ActivateRedundant_CheckBox").Checked = true;
-                    form.Type("DestinationTSI4000B_TextBox", "127.0.0.2");
-                    form.Type("SerialNumberB_TextBox", "54321");
-                    form.Get<CheckBox>("OverwriteExecutable_Checkbox").Checked = true;
-                    form.Type("ConnectTimeout_TextBox", "3000");
-                    form.Close();
-                }
                 Gui.Settings("Reload");
                 using (var form = Gui.Open(resetSettings: false))
                 {
@@ -119,27 +108,24 @@ namespace TSI_4000_Executable_Installer.Tests
         public void ExecutableIsChosenInTheFileDialogOrDroppedOnTheWindow()
         {
             string chosen = Gui.NewExecutable(), dropped = Gui.NewExecutable();
-            Gui.Run(() =>
+            Gui.Window((form, boxes) =>
             {
-                using (var form = Gui.Open())
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
                 {
-                    var timer = new Timer { Interval = 100 };
-                    timer.Tick += (s, e) =>
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Open").ToList())
                     {
-                        foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Open").ToList())
-                        {
-                            dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = chosen;
-                            dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
-                        }
-                    };
-                    timer.Start();
-                    form.Get<Button>("LocalExecutableBrowse_Button").PerformClick();
-                    timer.Dispose();
-                    Assert.Equal(chosen, form.Text("SourceExecutablePath_TextBox"));
+                        dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = chosen;
+                        dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                    }
+                };
+                timer.Start();
+                form.Get<Button>("LocalExecutableBrowse_Button").PerformClick();
+                timer.Dispose();
+                Assert.Equal(chosen, form.Text("SourceExecutablePath_TextBox"));
 
-                    Gui.Raise(form, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { dropped }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-                    Assert.Equal(dropped, form.Text("SourceExecutablePath_TextBox"));
-                }
+                Gui.Raise(form, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { dropped }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.Equal(dropped, form.Text("SourceExecutablePath_TextBox"));
             });
         }
     }

@@ -32,17 +32,43 @@ namespace TSI_4000_Executable_Installer.Tests
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
 
+        // Opens the window as below, answers its message boxes, and closes it at the end as the user does
+        public static void Window(Action<MainForm, MessageBoxes> body)
+        {
+            Run(() =>
+            {
+                using (var form = Open())
+                using (var boxes = new MessageBoxes())
+                    try
+                    {
+                        body(form, boxes);
+                    }
+                    finally
+                    {
+                        form.Close();
+                    }
+            });
+        }
+
         // A fresh start of the program, with the override file beside it; settings as saved last unless reset
         public static MainForm Open(bool resetSettings = true)
         {
             File.WriteAllText(Path.Combine(ProgramDir, "ExecutableInstallerSetup.txt"), "PrivateUse");
             typeof(MainForm).TypeInitializer.Invoke(null, null);
             if (resetSettings)
-                Settings("Reset");
+                DefaultSettings();
             var form = new MainForm();
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        // The settings of a first start (Reset() doesn't bring them back under Mono)
+        static void DefaultSettings()
+        {
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(MainForm).Assembly.GetType("TSI_4000_Executable_Installer.Properties.Settings").GetProperty("Default").GetValue(null);
+            foreach (System.Configuration.SettingsProperty property in settings.Properties)
+                settings[property.Name] = System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString((string)property.DefaultValue);
         }
 
         public static void Settings(string method)
@@ -108,12 +134,14 @@ namespace TSI_4000_Executable_Installer.Tests
             return deb;
         }
 
-        public static void Command(string program, string arguments)
+        public static string Command(string program, string arguments)
         {
-            using (var process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false }))
+            using (var process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
             {
+                string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 Assert.Equal(0, process.ExitCode);
+                return output.Trim();
             }
         }
 
@@ -126,6 +154,37 @@ namespace TSI_4000_Executable_Installer.Tests
             new Random().NextBytes(bytes);
             File.WriteAllBytes(path, bytes);
             return path;
+        }
+    }
+
+    // Plays a device on a loopback address with the stand-in in stubs/, in a folder of its own
+    class Device : IDisposable
+    {
+        public readonly string Root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tsi-test-device-" + Guid.NewGuid().ToString("N"));
+        readonly Process process;
+
+        public Device(string address, string serialNumber)
+        {
+            string stub = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "device.py");
+            process = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-W ignore \"" + stub + "\" " + address + " " + serialNumber + " \"" + Root + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.StartsWith("listening", process.StandardOutput.ReadLine());
+        }
+
+        public string File(string path)
+        {
+            return Root + path;
+        }
+
+        public void Put(string path, string content = "")
+        {
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(File(path)));
+            System.IO.File.WriteAllText(File(path), content);
+        }
+
+        public void Dispose()
+        {
+            process.Kill();
+            process.WaitForExit();
         }
     }
 
