@@ -834,6 +834,8 @@ namespace TSI_4000_Executable_Installer
             string executableName = "";
             if (executableDestinationLocation.Type == fileLocation.fileLocationType.RemoteURL)
             {
+                if (executableDestinationCopy == null)
+                    executableDestinationCopy = defaultExecutableReadback + SerialNumber;
                 TsiSSHdownload(executableDestinationLocation, localTempDirectory, executableDestinationCopy);
             }
             else if (executableDestinationLocation.Type == fileLocation.fileLocationType.RemoteIPAddress)
@@ -1944,7 +1946,7 @@ namespace TSI_4000_Executable_Installer
             string remoteLogFile = localTempFile;
             if (fileSource.Type == fileLocation.fileLocationType.RemoteURL)
             {
-                TsiSSHdownload(fileSource, localTempFilePath, localTempFile);
+                TsiSSHdownload(fileSource.RemoteIpAddress, remoteLogFilePath, remoteLogFile, localTempFilePath, localTempFile, fileSource.RemoteUser, fileSource.RemotePassword, 22);
                 dest = ReadSerialNoFile(localTempFilePath, localTempFile);
                 return dest.Length > 0;
             }

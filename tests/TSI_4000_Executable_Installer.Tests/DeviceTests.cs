@@ -214,5 +214,40 @@ namespace TSI_4000_Executable_Installer.Tests
                 }
             });
         }
+
+        const string Url = "root:DEVICE_PASSWORD@127.0.0.1?root/TSIRUN/TSI40V1";
+
+        [Fact]
+        public void ConnectToAUserPasswordAddressPathDestinationReadsTheSerialNumberFile()
+        {
+            using (var device = new Device("127.0.0.1", "12345"))
+            {
+                File.Copy(Gui.NewExecutable(), device.File("/root/TSIRUN/TSI40V1"));
+                Gui.Window((form, boxes) =>
+                {
+                    form.Type("SourceExecutablePath_TextBox", Gui.NewExecutable());
+                    form.Type("DestinationTSI4000A_TextBox", Url);
+                    Connect(form);
+                    Assert.Equal("12345", form.Text("SerialNumberA_TextBox"));
+                });
+            }
+        }
+
+        [Fact]
+        public void ApplyToAUserPasswordAddressPathDestinationWithOverwriteOffReportsCorrectAndLicensed()
+        {
+            string source = Gui.NewExecutable();
+            using (var device = new Device("127.0.0.1", "12345"))
+            {
+                Gui.Window((form, boxes) =>
+                {
+                    Fill(form, source, "12345", Url);
+                    Apply(form, overwrite: false);
+                    Assert.Contains("127.0.0.1 TSI40V1 updated.", form.Text("Result_TextBox"));
+                    Assert.Contains("is correct and licensed.", form.Text("Result_TextBox"));
+                    AssertLicensedCopy(source, device.File("/root/TSIRUN/TSI40V1"));
+                });
+            }
+        }
     }
 }
