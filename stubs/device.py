@@ -45,7 +45,9 @@ async def main(address, serial_number, root):
         install = re.fullmatch(r"cd /opt/ && dpkg -i ([\w.+-]+)", process.command or "")
         if install:
             package = os.path.join(root, "opt", install.group(1))
-            status = subprocess.run(["dpkg-deb", "-x", package, root]).returncode
+            unpacked = subprocess.run(["dpkg-deb", "-x", package, root], capture_output=True, text=True)
+            process.stderr.write(unpacked.stderr)
+            status = unpacked.returncode
         else:
             process.stderr.write("command refused\n")
             status = 127

@@ -8,6 +8,8 @@ namespace TSI_4000_Executable_Installer.Tests
 {
     public class DeviceTests
     {
+        const string Url = "root:DEVICE_PASSWORD@127.0.0.1?root/TSIRUN/TSI40V1";
+
         static void Fill(Form form, string source, string serialNumber, string destination)
         {
             form.Type("SourceExecutablePath_TextBox", source);
@@ -95,6 +97,24 @@ namespace TSI_4000_Executable_Installer.Tests
         }
 
         [Fact]
+        public void ALibraryThatFailsToInstallIsReportedAndLeftUnticked()
+        {
+            Gui.UseDebians(0);
+            File.WriteAllText(Path.Combine(Gui.ProgramDir, Gui.Debians[2]), "not a package");
+            using (var device = new Device("127.0.0.1", "12345"))
+            {
+                Gui.Window((form, boxes) =>
+                {
+                    Fill(form, Gui.NewExecutable(), "12345", "127.0.0.1");
+                    Apply(form, overwrite: true);
+                    Assert.Contains(boxes.Seen, box => box.StartsWith("Library Install Error: Library installation error code: "));
+                    Assert.False(form.Checked("RemoteUwscLib_Found"));
+                    Assert.Contains("TSI40V1 updated.", form.Text("Result_TextBox"));
+                });
+            }
+        }
+
+        [Fact]
         public void ApplyWithOverwriteOffUploadsTheCopyBesideTheRunPathWithAReminder()
         {
             Gui.UseDebians(0);
@@ -137,8 +157,10 @@ namespace TSI_4000_Executable_Installer.Tests
             }
         }
 
-        [Fact]
-        public void ApplyReadsTheExecutableFromADeviceAndWritesTheLicensedCopyToAnExistingLocalFile()
+        [Theory]
+        [InlineData("127.0.0.1")]
+        [InlineData(Url)]
+        public void ApplyReadsTheExecutableFromADeviceAndWritesTheLicensedCopyToAnExistingLocalFile(string source)
         {
             string onDevice = Gui.NewExecutable(), destination = Gui.NewExecutable();
             using (var device = new Device("127.0.0.1", "12345"))
@@ -146,7 +168,7 @@ namespace TSI_4000_Executable_Installer.Tests
                 File.Copy(onDevice, device.File("/root/TSIRUN/TSI40V1"));
                 Gui.Window((form, boxes) =>
                 {
-                    Fill(form, "127.0.0.1", "12345", destination);
+                    Fill(form, source, "12345", destination);
                     Apply(form, overwrite: true);
                     Assert.Contains(" Copied to " + destination, form.Text("Result_TextBox"));
                     Assert.Contains("is correct and licensed.", form.Text("Result_TextBox"));
@@ -214,8 +236,6 @@ namespace TSI_4000_Executable_Installer.Tests
                 }
             });
         }
-
-        const string Url = "root:DEVICE_PASSWORD@127.0.0.1?root/TSIRUN/TSI40V1";
 
         [Fact]
         public void ConnectToAUserPasswordAddressPathDestinationReadsTheSerialNumberFile()

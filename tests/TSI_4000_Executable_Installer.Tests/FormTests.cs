@@ -73,19 +73,25 @@ namespace TSI_4000_Executable_Installer.Tests
         }
 
         [Fact]
-        public void FieldsSavedOnClosingAreShownByTheNextWindow()
+        public void DoneRemovesTheTemporaryCopiesAndSavesTheFieldsThatTheNextWindowShows()
         {
-            string executable = Gui.NewExecutable();
+            string executable = Gui.NewExecutable(), copyA = Gui.NewExecutable(), copyB = Gui.NewExecutable();
+            string[] temporary = { Path.Combine(Gui.ProgramDir, "TSI40V112345"), Path.Combine(Gui.ProgramDir, "TSI40V154321") };
             Gui.Window((form, boxes) =>
             {
                 form.Type("SourceExecutablePath_TextBox", executable);
-                form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
                 form.Type("SerialNumberA_TextBox", "12345");
+                form.Type("DestinationTSI4000A_TextBox", copyA);
                 form.Get<CheckBox>("ActivateRedundant_CheckBox").Checked = true;
-                form.Type("DestinationTSI4000B_TextBox", "127.0.0.2");
                 form.Type("SerialNumberB_TextBox", "54321");
+                form.Type("DestinationTSI4000B_TextBox", copyB);
                 form.Get<CheckBox>("OverwriteExecutable_Checkbox").Checked = true;
                 form.Type("ConnectTimeout_TextBox", "3000");
+                form.Get<Button>("Apply_Button").PerformClick();
+                Assert.All(temporary, file => Assert.True(File.Exists(file)));
+
+                form.Get<Button>("Done_Button").PerformClick();
+                Assert.All(temporary, file => Assert.False(File.Exists(file)));
             });
             Gui.Run(() =>
             {
@@ -93,8 +99,8 @@ namespace TSI_4000_Executable_Installer.Tests
                 using (var form = Gui.Open(resetSettings: false))
                 {
                     Assert.Equal(executable, form.Text("SourceExecutablePath_TextBox"));
-                    Assert.Equal("127.0.0.1", form.Text("DestinationTSI4000A_TextBox"));
-                    Assert.Equal("127.0.0.2", form.Text("DestinationTSI4000B_TextBox"));
+                    Assert.Equal(copyA, form.Text("DestinationTSI4000A_TextBox"));
+                    Assert.Equal(copyB, form.Text("DestinationTSI4000B_TextBox"));
                     Assert.Equal("12345", form.Text("SerialNumberA_TextBox"));
                     Assert.Equal("54321", form.Text("SerialNumberB_TextBox"));
                     Assert.True(form.Checked("ActivateRedundant_CheckBox"));
