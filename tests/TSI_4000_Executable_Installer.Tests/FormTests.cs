@@ -95,7 +95,7 @@ namespace TSI_4000_Executable_Installer.Tests
             });
             Gui.Run(() =>
             {
-                Gui.Settings("Reload");
+                Gui.SavedSettings.Reload();
                 using (var form = Gui.Open(resetSettings: false))
                 {
                     Assert.Equal(executable, form.Text("SourceExecutablePath_TextBox"));

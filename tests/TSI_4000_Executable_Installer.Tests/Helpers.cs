@@ -63,19 +63,16 @@ namespace TSI_4000_Executable_Installer.Tests
             return form;
         }
 
+        public static System.Configuration.ApplicationSettingsBase SavedSettings
+        {
+            get { return (System.Configuration.ApplicationSettingsBase)typeof(MainForm).Assembly.GetType("TSI_4000_Executable_Installer.Properties.Settings").GetProperty("Default").GetValue(null); }
+        }
+
         // The settings of a first start (Reset() doesn't bring them back under Mono)
         static void DefaultSettings()
         {
-            var settings = (System.Configuration.ApplicationSettingsBase)typeof(MainForm).Assembly.GetType("TSI_4000_Executable_Installer.Properties.Settings").GetProperty("Default").GetValue(null);
-            foreach (System.Configuration.SettingsProperty property in settings.Properties)
-                settings[property.Name] = System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString((string)property.DefaultValue);
-        }
-
-        public static void Settings(string method)
-        {
-            var settings = typeof(MainForm).Assembly.GetType("TSI_4000_Executable_Installer.Properties.Settings");
-            object instance = settings.GetProperty("Default").GetValue(null);
-            settings.GetMethod(method).Invoke(instance, null);
+            foreach (System.Configuration.SettingsProperty property in SavedSettings.Properties)
+                SavedSettings[property.Name] = System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString((string)property.DefaultValue);
         }
 
         public static T Get<T>(this Form form, string name) where T : Control
@@ -145,13 +142,15 @@ namespace TSI_4000_Executable_Installer.Tests
             }
         }
 
+        static readonly Random random = new Random();
+
         // A new executable of random bytes, unlicensed
         public static string NewExecutable()
         {
             string path = Path.Combine(Path.GetTempPath(), "tsi-test-" + Guid.NewGuid().ToString("N"), "TSI40V1");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             var bytes = new byte[4096];
-            new Random().NextBytes(bytes);
+            random.NextBytes(bytes);
             File.WriteAllBytes(path, bytes);
             return path;
         }
