@@ -47,22 +47,30 @@ namespace TSI_4000_Executable_Installer.Tests
         }
 
         [Fact]
-        public void ConnectAndF5ReadTheSerialNumberTheLibrariesAndTheLicenseOfTheDevice()
+        public void ConnectAndF5ReadEachDevicesSerialNumberLibrariesAndLicense()
         {
-            using (var device = new Device("127.0.0.1", "12345"))
+            using (var deviceA = new Device("127.0.0.1", "12345"))
+            using (var deviceB = new Device("127.0.0.2", "54321"))
             {
-                device.Put(Gui.Libraries[0]);
-                device.Put(Gui.Libraries[1]);
-                File.Copy(Gui.NewExecutable(), device.File("/root/TSIRUN/TSI40V1"));
+                deviceA.Put(Gui.Libraries[0]);
+                deviceA.Put(Gui.Libraries[1]);
+                deviceB.Put(Gui.Libraries[0]);
+                File.Copy(Gui.NewExecutable(), deviceA.File("/root/TSIRUN/TSI40V1"));
+                File.Copy(Gui.NewExecutable(), deviceB.File("/root/TSIRUN/TSI40V1"));
                 Gui.Window((form, boxes) =>
                 {
                     form.Type("SourceExecutablePath_TextBox", Gui.NewExecutable());
                     form.Type("DestinationTSI4000A_TextBox", "127.0.0.1");
+                    form.Get<CheckBox>("ActivateRedundant_CheckBox").Checked = true;
+                    form.Type("DestinationTSI4000B_TextBox", "127.0.0.2");
                     Connect(form);
                     Assert.Equal("12345", form.Text("SerialNumberA_TextBox"));
+                    Assert.Equal("54321", form.Text("SerialNumberB_TextBox"));
+
                     PressF5(form);
-                    Assert.Equal(new[] { true, true, false, false, false }, RemoteLibraries(form));
+                    Assert.Equal(new[] { true, false, false, false, false }, RemoteLibraries(form));
                     Assert.Contains("on \"A\" system is unlicensed.", form.Text("Result_TextBox"));
+                    Assert.Contains("on \"B\" system is unlicensed.", form.Text("Result_TextBox"));
                     Assert.False(form.Checked("OriginalExecutableFoundLicensed_Checkbox"));
                 });
             }
