@@ -884,7 +884,7 @@ namespace TSI_4000_Executable_Installer
             byte[] buffer2;
             FileInfo file1 = new FileInfo(filePath1);
             FileInfo file2 = new FileInfo(filePath2);
-            if (file1.Length != file2.Length)
+            if (!file1.Exists || !file2.Exists || file1.Length - (licensed1 ? 48 : 0) != file2.Length - (licensed2 ? 48 : 0))
                 return false;
 
             ReadFile(filePath1, out buffer1);
@@ -911,6 +911,8 @@ namespace TSI_4000_Executable_Installer
             string license1;
             FileInfo file1 = new FileInfo(filePath1);
             ReadFileFooter(filePath1, out footer1);
+            if (footer1 == null)
+                return false;
             Decrypt(footer1,  out license1);
             if (license1 == null)
                 return false;
@@ -926,12 +928,16 @@ namespace TSI_4000_Executable_Installer
         }
         void ReadFileFooter(string filePath, out byte[] buffer)
         {
+            buffer = null;
             FileInfo file = new FileInfo(filePath);
-            FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-            BinaryReader reader = new BinaryReader(stream);
-            stream.Seek(-48, SeekOrigin.End);      // move to start of footer
-            buffer = reader.ReadBytes(48);
-            reader.Close();
+            if (!file.Exists || file.Length < 48)
+                return;                            // no footer
+            using (FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+            {
+                BinaryReader reader = new BinaryReader(stream);
+                stream.Seek(-48, SeekOrigin.End);      // move to start of footer
+                buffer = reader.ReadBytes(48);
+            }
         }
 
         static string GetLocalExecutablePath(string SerialNumber, string srcFilePath)
@@ -1687,7 +1693,7 @@ namespace TSI_4000_Executable_Installer
             Properties.Settings.Default.TsiBSerialNo = SerialNumberB_TextBox.Text;
             Properties.Settings.Default.TsiBEnabled = ActivateRedundant_CheckBox.Checked;
             Properties.Settings.Default.OverwriteExecutable = OverwriteExecutable_Checkbox.Checked;
-            Properties.Settings.Default.ConnectTimeout = Convert.ToInt32(ConnectTimeout_TextBox.Text);
+            Properties.Settings.Default.ConnectTimeout = ConnectTimeout_TextBox.Text.Length == 0 ? (int)(defaultTimeout * 1000) : Convert.ToInt32(ConnectTimeout_TextBox.Text);
             Properties.Settings.Default.ConnectButton = Connect_checkBox.Checked;
 
 

@@ -56,7 +56,7 @@ namespace TSI_4000_Executable_Installer.Tests
                 deviceA.Put(Gui.Libraries[1]);
                 deviceB.Put(Gui.Libraries[0]);
                 File.Copy(Gui.NewExecutable(), deviceA.File("/root/TSIRUN/TSI40V1"));
-                File.Copy(Gui.NewExecutable(), deviceB.File("/root/TSIRUN/TSI40V1"));
+                File.WriteAllText(deviceB.File("/root/TSIRUN/TSI40V1"), "shorter than a license footer");
                 Gui.Window((form, boxes) =>
                 {
                     form.Type("SourceExecutablePath_TextBox", Gui.NewExecutable());
@@ -274,6 +274,12 @@ namespace TSI_4000_Executable_Installer.Tests
                     Assert.Contains("127.0.0.1 TSI40V1 updated.", form.Text("Result_TextBox"));
                     Assert.Contains("is correct and licensed.", form.Text("Result_TextBox"));
                     AssertLicensedCopy(source, device.File("/root/TSIRUN/TSI40V1"));
+
+                    form.Type("DestinationTSI4000A_TextBox", Url.Replace("TSIRUN", "missing"));
+                    Apply(form, overwrite: false);
+                    Assert.Contains("127.0.0.1 TSI40V1 failed.", form.Text("Result_TextBox"));
+                    Assert.Contains("is unlicensed and different.", form.Text("Result_TextBox"));
+                    Assert.False(form.Checked("NewExecutableLicenseValidated_Checkbox"));
                 });
             }
         }

@@ -106,8 +106,15 @@ namespace TSI_4000_Executable_Installer.Tests
                     Assert.True(form.Checked("ActivateRedundant_CheckBox"));
                     Assert.True(form.Checked("OverwriteExecutable_Checkbox"));
                     Assert.Equal("3000", form.Text("ConnectTimeout_TextBox"));
+
+                    form.Type("SerialNumberA_TextBox", "11111");
+                    form.Type("ConnectTimeout_TextBox", "");
+                    form.Close();
                 }
             });
+            Gui.SavedSettings.Reload();
+            Assert.Equal("11111", Gui.SavedSettings["TsiASerialNo"]);
+            Assert.Equal(5000, Gui.SavedSettings["ConnectTimeout"]);
         }
 
         [Fact]
