@@ -1198,7 +1198,6 @@ namespace TSI_4000_Executable_Installer
                                 res = false;
                             }
                         }
-                        client.Disconnect();
                     }
                     else
                     {
@@ -1210,6 +1209,7 @@ namespace TSI_4000_Executable_Installer
             {
                 ConnectError(ip, "File Transfer Error(2) ");
             }
+            client.Dispose();
             return res;
         }
 
@@ -1225,8 +1225,19 @@ namespace TSI_4000_Executable_Installer
             SftpClient client = connect(ip, sshport, user, password);
             if (client.IsConnected)
             {
-                client.ChangePermissions(remotePath+remoteFile, 777);   // old fashioned 777 permissions
-                return true;
+                try
+                {
+                    client.ChangePermissions(remotePath+remoteFile, 777);   // old fashioned 777 permissions
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+                finally
+                {
+                    client.Dispose();
+                }
             }
             else
             {
@@ -1462,6 +1473,11 @@ namespace TSI_4000_Executable_Installer
             {
                 System.Windows.Forms.MessageBox.Show(library + ": " + ex.Message, "Library Install Exception", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+            finally
+            {
+                client.Dispose();
+                client1.Dispose();
+            }
         }
 
         void GetLocalLibraryStatus()
@@ -1488,6 +1504,10 @@ namespace TSI_4000_Executable_Installer
             {
                 ConnectError(ip, "Library Check Failure (6) ");
                 return false;
+            }
+            finally
+            {
+                client.Dispose();
             }
             return true;
         }
