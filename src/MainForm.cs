@@ -310,7 +310,7 @@ namespace TSI_4000_Executable_Installer
         }
         bool ValidUrl(string url)
         {
-            string pattern = @"[^:@?]+:[^:@?]+@[^:@?]+?[^:@?]+";
+            string pattern = @"[^:@?]+:[^:@?]+@[^:@?]+\?[^:@?]+";
             return (Regex.IsMatch(url, pattern));
         }
         bool SetBoolean(bool f, ref string dst, string src)
@@ -411,7 +411,7 @@ namespace TSI_4000_Executable_Installer
                     fields += "TSI-B ";
                 if ((errorStatus & 16) != 0)
                     fields += "Serial Number B ";
-                WriteToLog(String.Format("Apply not enabled: field {0} error: {0} ", fields, bError));
+                WriteToLog(String.Format("Apply not enabled: field {0} error: {1} ", fields, bError));
                 SetResultText((fields + "field error: " + bError));
             }
             else
