@@ -45,7 +45,7 @@ namespace TSI_4000_Executable_Installer
         static public string defaultExecutableCopyReadback = "TSI40V1.NEW.Readback";
         static public string defaultExecutableTempName = "TSI40V1.tmp";
         static public string defaultUser = "root";
-        static public string defaultPassword = "DEVICE_PASSWORD";
+        static public string defaultPassword = Properties.Settings.Default.DevicePassword;
         static public string SerialNoFile = "serial_no.txt";
         static public string SerialNoPath = "/home/TSILOG/";
         public string redisDebian = "tsi-libhiredis-0.13.deb";
@@ -586,16 +586,16 @@ namespace TSI_4000_Executable_Installer
                 {   // upload new copy to TSI TO RUN PATH
                     this.TsiSSHdelete(DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File);
                     this.Result_TextBox.Text += " " + DestinationLocation.RemoteIpAddress;
-                    bool r1 = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, localTempFile, "root", "DEVICE_PASSWORD", 22);
-                    bool r2 = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, "root", "DEVICE_PASSWORD", 22);
+                    bool r1 = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, localTempFile, defaultUser, defaultPassword, 22);
+                    bool r2 = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, defaultUser, defaultPassword, 22);
                     this.Result_TextBox.Text += " " + ExecutableRemoteRunPath.File + ((r1 & r2) ? " updated." : " failed.");
                 }
                 else
                 {   // Copy to TSI ROOT PATH (not ready for execution)
                     this.TsiSSHdelete(DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File);
                     this.Result_TextBox.Text += " " + DestinationLocation.RemoteIpAddress;
-                    bool r1 = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, localTempDirectory, localTempFile, "root", "DEVICE_PASSWORD", 22);
-                    bool r2 = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, "root", "DEVICE_PASSWORD", 22);
+                    bool r1 = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, localTempDirectory, localTempFile, defaultUser, defaultPassword, 22);
+                    bool r2 = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, defaultUser, defaultPassword, 22);
                     this.Result_TextBox.Text += " " + ExecutableRemoteCopyPath.File + ((r1 & r2) ? " updated." : " failed.");
                 }
                 this.Result_TextBox.Refresh();
@@ -732,7 +732,7 @@ namespace TSI_4000_Executable_Installer
                 }
                 else if (fileSource.Type == fileLocation.fileLocationType.RemoteIPAddress)
                 {
-                    TsiSSHdownload(fileSource.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, DestinationPath, DestinationFile, "root", "DEVICE_PASSWORD", 22);
+                    TsiSSHdownload(fileSource.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, DestinationPath, DestinationFile, defaultUser, defaultPassword, 22);
                 }
                 else if (fileSource.Type == fileLocation.fileLocationType.LocalPath)
                 {
@@ -842,21 +842,21 @@ namespace TSI_4000_Executable_Installer
             {
                 if (!String.IsNullOrEmpty(executableDestinationCopy))
                 {   // Read back original
-                    TsiSSHdownload(executableDestinationLocation.Name, ExecutablePath.Path, ExecutablePath.File, localTempDirectory, executableDestinationCopy, "root", "DEVICE_PASSWORD", 22);
+                    TsiSSHdownload(executableDestinationLocation.Name, ExecutablePath.Path, ExecutablePath.File, localTempDirectory, executableDestinationCopy, defaultUser, defaultPassword, 22);
                 }
                 else
                 {   // Check run path
-                    if (TsiSSHFileExists(executableDestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, "root", "DEVICE_PASSWORD", 22))
+                    if (TsiSSHFileExists(executableDestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, defaultUser, defaultPassword, 22))
                     {   // original exists in copy path
                         executableDestinationCopy = string.IsNullOrEmpty(SerialNumber) ? defaultExecutableCopyReadback : defaultExecutableCopyReadback + SerialNumber;
                         executableName = ExecutableRemoteCopyPath.File;
-                        TsiSSHdownload(executableDestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, localTempDirectory, executableDestinationCopy, "root", "DEVICE_PASSWORD", 22);
+                        TsiSSHdownload(executableDestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, localTempDirectory, executableDestinationCopy, defaultUser, defaultPassword, 22);
                     }
                     else
                     {    // original has been renamed
                         executableDestinationCopy = string.IsNullOrEmpty(SerialNumber) ? defaultExecutableReadback : defaultExecutableReadback + SerialNumber;
                         executableName = ExecutableRemoteRunPath.File;
-                        TsiSSHdownload(executableDestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, executableDestinationCopy, "root", "DEVICE_PASSWORD", 22);
+                        TsiSSHdownload(executableDestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, executableDestinationCopy, defaultUser, defaultPassword, 22);
                     }
                 }
             }
@@ -1128,8 +1128,10 @@ namespace TSI_4000_Executable_Installer
                 mainForm.Connect_checkBox.Checked = false;
             }
         }
-        private static SftpClient connect(string ip, int port = 22, string user="root", string pw="DEVICE_PASSWORD", double timeout = 5.0)
+        private static SftpClient connect(string ip, int port = 22, string user="root", string pw=null, double timeout = 5.0)
         {
+            if (pw == null)
+                pw = defaultPassword;
             if (mainForm.ConnectTimeout_TextBox.Text.Length == 0)
                 timeout = defaultTimeout;
             else if ((timeout = Convert.ToInt32(mainForm.ConnectTimeout_TextBox.Text) / 1000) == 0.0)
@@ -1171,7 +1173,7 @@ namespace TSI_4000_Executable_Installer
             return TsiSSHupload(nullClient, destination.RemoteIpAddress, destination.RemotePath, destination.RemoteFile, localPath, localFile, destination.RemoteUser, destination.RemotePassword, 22);
         }
         SftpClient nullClient = null;
-        public bool TsiSSHupload(SftpClient client, string ip, string remotePath, string remoteFile, string localPath, string localFile, string user="root", string password="DEVICE_PASSWORD", int sshport=22)
+        public bool TsiSSHupload(SftpClient client, string ip, string remotePath, string remoteFile, string localPath, string localFile, string user="root", string password=null, int sshport=22)
         {
             bool res = false;
             if (!connectEnabled)
@@ -1215,10 +1217,10 @@ namespace TSI_4000_Executable_Installer
 
         public bool TsiSSHExecutablePermission(fileLocation source)
         {
-            return  TsiSSHExecutablePermission(source.RemoteIpAddress, source.RemotePath, source.RemoteFile, "root", "DEVICE_PASSWORD", 22);
+            return  TsiSSHExecutablePermission(source.RemoteIpAddress, source.RemotePath, source.RemoteFile, defaultUser, defaultPassword, 22);
         }
 
-        public bool TsiSSHExecutablePermission(string ip, string remotePath, string remoteFile, string user = "root", string password = "DEVICE_PASSWORD", int sshport = 22)
+        public bool TsiSSHExecutablePermission(string ip, string remotePath, string remoteFile, string user = "root", string password = null, int sshport = 22)
         {
             if (!connectEnabled)
                 return false;
@@ -1249,7 +1251,7 @@ namespace TSI_4000_Executable_Installer
         {
             return TsiSSHdownload(source.RemoteIpAddress, source.RemotePath, source.RemoteFile, localPath, localFile, source.RemoteUser, source.RemotePassword, 22);
         }
-        public bool TsiSSHdownload(string ip, string remotePath, string remoteFile, string localPath, string localFile, string user = "root", string password = "DEVICE_PASSWORD", int sshport = 22)
+        public bool TsiSSHdownload(string ip, string remotePath, string remoteFile, string localPath, string localFile, string user = "root", string password = null, int sshport = 22)
         {
             bool res = false;
             if (!connectEnabled)
@@ -1297,7 +1299,7 @@ namespace TSI_4000_Executable_Installer
 
             return res;
         }
-        public bool TsiSSHFileExists(string ip, string remotePath, string remoteFile, string user = "root", string password = "DEVICE_PASSWORD", int sshport = 22)
+        public bool TsiSSHFileExists(string ip, string remotePath, string remoteFile, string user = "root", string password = null, int sshport = 22)
         {
             bool res = false;
             if (!connectEnabled)
@@ -1454,7 +1456,7 @@ namespace TSI_4000_Executable_Installer
                 if (!client.Exists(library))
                 {
                     client.ChangeDirectory("/opt");
-                    if (TsiSSHupload(client, ip, remotePath, remoteQuickDebian, localPath, localQuickDebian, "root", "DEVICE_PASSWORD", 22))
+                    if (TsiSSHupload(client, ip, remotePath, remoteQuickDebian, localPath, localQuickDebian, defaultUser, defaultPassword, 22))
                     {
                         var command = client1.CreateCommand("cd " + remotePath + " && dpkg -i " + remoteQuickDebian);
                         command.Execute();
@@ -1951,7 +1953,7 @@ namespace TSI_4000_Executable_Installer
             switch (tsi4000Executable.Type)
             {
                 case fileLocation.fileLocationType.RemoteIPAddress:
-                    if (TsiSSHdownload(tsi4000Executable.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, localPrecheckFile, "root", "DEVICE_PASSWORD", 22))
+                    if (TsiSSHdownload(tsi4000Executable.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, localPrecheckFile, defaultUser, defaultPassword, 22))
                     {
                         UpdateOriginalRemoteExecutableInstallStatus(localTempDirectory, localTempFile, localPrecheckFile, SerialNumber, Redundant);
                         res = true;
@@ -1978,7 +1980,7 @@ namespace TSI_4000_Executable_Installer
             }
             else if (fileSource.Type == fileLocation.fileLocationType.RemoteIPAddress)
             {
-                TsiSSHdownload(fileSource.Name, remoteLogFilePath, remoteLogFile, localTempFilePath, localTempFile, "root", "DEVICE_PASSWORD", 22);
+                TsiSSHdownload(fileSource.Name, remoteLogFilePath, remoteLogFile, localTempFilePath, localTempFile, defaultUser, defaultPassword, 22);
                 dest = ReadSerialNoFile(localTempFilePath, localTempFile);
                 return dest.Length > 0;
             }
@@ -2037,7 +2039,7 @@ namespace TSI_4000_Executable_Installer
                 }
                 EncryptOverrideSerialNumber(serialNumber, out correction);
                 string correctionAscii = "executable_override=" + BitConverter.ToString(correction).Replace("-", string.Empty);
-                if (!TsiSSHdownload(IPAddress, remoteLogFilePath, remoteLogFile, localTempFilePath, remoteLogFile, "root", "DEVICE_PASSWORD", 22))
+                if (!TsiSSHdownload(IPAddress, remoteLogFilePath, remoteLogFile, localTempFilePath, remoteLogFile, defaultUser, defaultPassword, 22))
                 {
                     MessageBox.Show("Argument file not downloaded", "WriteOverride Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Result_TextBox.Text += " FAILED.";
@@ -2061,7 +2063,7 @@ namespace TSI_4000_Executable_Installer
                         Result_TextBox.Text += " FAILED.";
                         return;
                     }
-                    if (TsiSSHupload(nullClient, IPAddress, remoteLogFilePath, remoteLogFile, localTempFilePath, remoteLogFile, "root", "DEVICE_PASSWORD", 22))
+                    if (TsiSSHupload(nullClient, IPAddress, remoteLogFilePath, remoteLogFile, localTempFilePath, remoteLogFile, defaultUser, defaultPassword, 22))
                     {
                         Result_TextBox.Text += " " + remoteLogFilePath + remoteLogFile + "Argument File updated ";
                     }
@@ -2079,7 +2081,7 @@ namespace TSI_4000_Executable_Installer
             string remoteLogFile = SerialNoFile;
             string remoteLogFilePath = SerialNoPath;
             string localTempFile = remoteLogFile;
-            TsiSSHdownload(IPAddress, remoteLogFilePath, remoteLogFile, localTempFilePath, localTempFile, "root", "DEVICE_PASSWORD", 22);
+            TsiSSHdownload(IPAddress, remoteLogFilePath, remoteLogFile, localTempFilePath, localTempFile, defaultUser, defaultPassword, 22);
             return (ReadSerialNoFile(localTempFilePath, localTempFile));
         }
         void EncryptOverrideSerialNumber(string SerialNumber, out byte[] encrypted)

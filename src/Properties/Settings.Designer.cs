@@ -128,5 +128,14 @@ namespace TSI_4000_Executable_Installer.Properties {
                 this["ConnectButton"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("DEVICE_PASSWORD")]
+        public string DevicePassword {
+            get {
+                return ((string)(this["DevicePassword"]));
+            }
+        }
     }
 }
