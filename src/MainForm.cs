@@ -1136,7 +1136,6 @@ namespace TSI_4000_Executable_Installer
                 timeout = defaultTimeout;
             else if ((timeout = Convert.ToInt32(mainForm.ConnectTimeout_TextBox.Text) / 1000) == 0.0)
                 timeout = defaultTimeout;
-            string secret_file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".ssh", "secret_key.pem");
             PasswordAuthenticationMethod method = new PasswordAuthenticationMethod(user, pw);
             ConnectionInfo connInfo = new ConnectionInfo(ip, port, user, method);
             connInfo.Timeout = TimeSpan.FromSeconds(timeout);
@@ -1406,7 +1405,7 @@ namespace TSI_4000_Executable_Installer
             {
                 try
                 {
-                    int i = int.Parse(part);
+                    int.Parse(part);
                 }
                 catch (FormatException)
                 {
@@ -1437,10 +1436,8 @@ namespace TSI_4000_Executable_Installer
         public void InstallLibrary(string ip, string debian, string library)
         {
             const string remotePath = "/opt/";
-            string remoteQuickDebian = debian;
 
             string localPath = GetPath(GetCurrentDirectory());
-            string localQuickDebian = debian;
             if (!connectEnabled)
                 return;
             var client = new SftpClient(ip, defaultUser, defaultPassword);
@@ -1456,9 +1453,9 @@ namespace TSI_4000_Executable_Installer
                 if (!client.Exists(library))
                 {
                     client.ChangeDirectory("/opt");
-                    if (TsiSSHupload(client, ip, remotePath, remoteQuickDebian, localPath, localQuickDebian, defaultUser, defaultPassword, 22))
+                    if (TsiSSHupload(client, ip, remotePath, debian, localPath, debian, defaultUser, defaultPassword, 22))
                     {
-                        var command = client1.CreateCommand("cd " + remotePath + " && dpkg -i " + remoteQuickDebian);
+                        var command = client1.CreateCommand("cd " + remotePath + " && dpkg -i " + debian);
                         command.Execute();
                         if (command.ExitStatus != 0)
                         {
@@ -1467,7 +1464,7 @@ namespace TSI_4000_Executable_Installer
                     }
                     else
                     {
-                        System.Windows.Forms.MessageBox.Show("Library not uploaded: " + localQuickDebian, "Library Upload Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        System.Windows.Forms.MessageBox.Show("Library not uploaded: " + debian, "Library Upload Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }
@@ -1513,12 +1510,11 @@ namespace TSI_4000_Executable_Installer
             }
             return true;
         }
-        public bool CheckLocalDebianFiles(string library)
+        public bool CheckLocalDebianFiles(string debian)
         {
-            string localQuickDebian = library;
             string localPath = GetPath(GetCurrentDirectory());
  
-            return File.Exists(localPath + localQuickDebian);  
+            return File.Exists(localPath + debian);  
         }
         public static bool SSHPathExists(string ip,string remotePath)
         {
@@ -1921,10 +1917,8 @@ namespace TSI_4000_Executable_Installer
                 return false;
             if (SerialNumber_TextBox.Text.Length == 0)
                 return false;
-            bool res = false;
             fileLocation tsiExecutable = new fileLocation(DestinationTSI4000_TextBox.Text, SerialNumber_TextBox.Text);
-            res =CheckOriginalRemoteExecutable(tsiExecutable, SerialNumber_TextBox.Text, Redundant);
-            return res;
+            return CheckOriginalRemoteExecutable(tsiExecutable, SerialNumber_TextBox.Text, Redundant);
         }
         void ValidateAndBoriginalExecutables(bool initializing = false)
         {
