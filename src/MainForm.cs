@@ -586,17 +586,17 @@ namespace TSI_4000_Executable_Installer
                 {   // upload new copy to TSI TO RUN PATH
                     this.TsiSSHdelete(DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File);
                     this.Result_TextBox.Text += " " + DestinationLocation.RemoteIpAddress;
-                    bool r1 = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, localTempFile, defaultUser, defaultPassword, 22);
-                    bool r2 = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, defaultUser, defaultPassword, 22);
-                    this.Result_TextBox.Text += " " + ExecutableRemoteRunPath.File + ((r1 & r2) ? " updated." : " failed.");
+                    bool uploaded = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, localTempDirectory, localTempFile, defaultUser, defaultPassword, 22);
+                    bool permissionSet = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteRunPath.Path, ExecutableRemoteRunPath.File, defaultUser, defaultPassword, 22);
+                    this.Result_TextBox.Text += " " + ExecutableRemoteRunPath.File + ((uploaded & permissionSet) ? " updated." : " failed.");
                 }
                 else
                 {   // Copy to TSI ROOT PATH (not ready for execution)
                     this.TsiSSHdelete(DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File);
                     this.Result_TextBox.Text += " " + DestinationLocation.RemoteIpAddress;
-                    bool r1 = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, localTempDirectory, localTempFile, defaultUser, defaultPassword, 22);
-                    bool r2 = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, defaultUser, defaultPassword, 22);
-                    this.Result_TextBox.Text += " " + ExecutableRemoteCopyPath.File + ((r1 & r2) ? " updated." : " failed.");
+                    bool uploaded = TsiSSHupload(nullClient, DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, localTempDirectory, localTempFile, defaultUser, defaultPassword, 22);
+                    bool permissionSet = TsiSSHExecutablePermission(DestinationLocation.Name, ExecutableRemoteCopyPath.Path, ExecutableRemoteCopyPath.File, defaultUser, defaultPassword, 22);
+                    this.Result_TextBox.Text += " " + ExecutableRemoteCopyPath.File + ((uploaded & permissionSet) ? " updated." : " failed.");
                 }
                 this.Result_TextBox.Refresh();
                 this.Result_TextBox.Update();
@@ -639,12 +639,12 @@ namespace TSI_4000_Executable_Installer
 
         string FileValidateMessage(bool correct, bool licensed, bool Redundant, string executableName)
         {
-            var sysA = Redundant ? "\"B\"" : "\"A\"";
+            var system = Redundant ? "\"B\"" : "\"A\"";
             executableName += " ";
-            var sameLicense = string.Format("Executable {0}on {1} is correct and licensed.", executableName, sysA);
-            var sameUnLicense = string.Format("Executable {0}on {1} is correct but unlicensed.", executableName, sysA);
-            var diffLicense = string.Format("Executable {0}on {1} is licensed but different.", executableName, sysA);
-            var diffUnLicense = string.Format("Executable {0}on {1} is unlicensed and different.", executableName, sysA);
+            var sameLicense = string.Format("Executable {0}on {1} is correct and licensed.", executableName, system);
+            var sameUnLicense = string.Format("Executable {0}on {1} is correct but unlicensed.", executableName, system);
+            var diffLicense = string.Format("Executable {0}on {1} is licensed but different.", executableName, system);
+            var diffUnLicense = string.Format("Executable {0}on {1} is unlicensed and different.", executableName, system);
 
             return (correct ? (licensed ? sameLicense : sameUnLicense ) : (licensed ? diffLicense : diffUnLicense));
         }
@@ -1323,7 +1323,7 @@ namespace TSI_4000_Executable_Installer
             return res;
         }
 
-        public bool TsiSSHdelete(string ip, string remotePath, string remoteFile1) 
+        public bool TsiSSHdelete(string ip, string remotePath, string remoteFile) 
         {
             if (!connectEnabled)
                 return false;
@@ -1333,9 +1333,9 @@ namespace TSI_4000_Executable_Installer
             {
                 if (ChangeDirectory(client, ip, remotePath))
                 {
-                    if (client.Exists(remotePath + remoteFile1))
+                    if (client.Exists(remotePath + remoteFile))
                     {
-                        client.DeleteFile(remotePath + remoteFile1);
+                        client.DeleteFile(remotePath + remoteFile);
                     }
                 }
                 client.Disconnect();
@@ -1441,7 +1441,7 @@ namespace TSI_4000_Executable_Installer
             if (!connectEnabled)
                 return;
             var client = new SftpClient(ip, defaultUser, defaultPassword);
-            var client1 = new SshClient(ip, defaultUser, defaultPassword);
+            var sshClient = new SshClient(ip, defaultUser, defaultPassword);
             if (!CheckLocalDebianFiles(debian))
             {
                 return;
@@ -1449,13 +1449,13 @@ namespace TSI_4000_Executable_Installer
             try
             {
                 client.Connect();
-                client1.Connect();
+                sshClient.Connect();
                 if (!client.Exists(library))
                 {
                     client.ChangeDirectory("/opt");
                     if (TsiSSHupload(client, ip, remotePath, debian, localPath, debian, defaultUser, defaultPassword, 22))
                     {
-                        var command = client1.CreateCommand("cd " + remotePath + " && dpkg -i " + debian);
+                        var command = sshClient.CreateCommand("cd " + remotePath + " && dpkg -i " + debian);
                         command.Execute();
                         if (command.ExitStatus != 0)
                         {
@@ -1475,7 +1475,7 @@ namespace TSI_4000_Executable_Installer
             finally
             {
                 client.Dispose();
-                client1.Dispose();
+                sshClient.Dispose();
             }
         }
 
