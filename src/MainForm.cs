@@ -1875,12 +1875,12 @@ namespace TSI_4000_Executable_Installer
             if (string.IsNullOrEmpty(SourceExecutablePath_TextBox.Text))
                 return;
             fileLocation SourceExecutableLocation = new fileLocation(SourceExecutablePath_TextBox.Text, SerialNumber);
-            WriteToLog(String.Format("{0}-{1} SourceExecutableLocation={2} LocalTempFileName={3} ", __FUNCTION__("GetLocalExecutables"), __LINE__(2003), SourceExecutablePath_TextBox.Text, SourceExecutableLocation.Name));
+            WriteToLog(String.Format("{0}-{1} SourceExecutableLocation={2} LocalTempFileName={3} ", __FUNCTION__(), __LINE__(), SourceExecutablePath_TextBox.Text, SourceExecutableLocation.Name));
 
             // execute from temp (writable) folder
             string localTempFilePath = GetPath(GetTempDirectory());
             string localTempFile = string.IsNullOrEmpty(SerialNumber) ? defaultExecutableTempName : defaultExecutableName + SerialNumber;
-            WriteToLog(String.Format("{0}-{1} localTempFile={2} : {3} ", __FUNCTION__("GetLocalExecutables"), __LINE__(2009), localTempFilePath, localTempFile));
+            WriteToLog(String.Format("{0}-{1} localTempFile={2} : {3} ", __FUNCTION__(), __LINE__(), localTempFilePath, localTempFile));
             // local copy of executable in local temp directory (unencrypted)
             GetLocalExecutable(SerialNumber, SourceExecutableLocation.Name, localTempFilePath, localTempFile);
 
